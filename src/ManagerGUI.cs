@@ -34,6 +34,7 @@ public class ManagerGUI : MonoBehaviour
 		
 		// Shows the info label once on start-up.
 		Info("Start", Color.yellow);
+		mainMenu.Open();
 	}
 	
 	// Update is called once per frame
@@ -124,6 +125,7 @@ public class ManagerGUI : MonoBehaviour
 				else
 				{
 					mainMenu.gameObject.SetActiveRecursively(true);
+					mainMenu.Open();
 				}
 				break;
 			case "CLOSE_SOUND_PANEL":
@@ -132,6 +134,7 @@ public class ManagerGUI : MonoBehaviour
 				// An active menu background means the panel was opened from the main menu, so the
 				// menu comes back.
 				if (dinamicBG.active) mainMenu.gameObject.SetActiveRecursively(true);
+				if (dinamicBG.active) mainMenu.Open();
 				GameManager.pause=false;
 				break;
 				
@@ -161,6 +164,7 @@ public class ManagerGUI : MonoBehaviour
 				// pause is left true in the menu, so game logic that checks it stays stopped.
 				GameManager.pause=true;
 				mainMenu.gameObject.SetActiveRecursively(true);
+				mainMenu.Open();
 				dinamicBG.SetActiveRecursively(true);
 				
 				SoundManager.Pause(false);
