@@ -198,10 +198,10 @@ public static class Scene
 
 		manager.windowHighScore = Window<WindowHighScore>("Window High Score", gui);
 		Transform window = manager.windowHighScore.transform;
-		manager.windowHighScore.usersText = Label("Users", window, -250, 200, 0, string.Empty);
-		manager.windowHighScore.scoreText = Label("Scores", window, -100, 200, 0, string.Empty);
-		manager.windowHighScore.curUserText = Label("Cur User", window, 100, 200, 0, string.Empty);
-		manager.windowHighScore.curScoreText = Label("Cur Score", window, 250, 200, 0, string.Empty);
+		manager.windowHighScore.usersText = Label("Users", window, -250, 120, 0, string.Empty);
+		manager.windowHighScore.scoreText = Label("Scores", window, -100, 120, 0, string.Empty);
+		manager.windowHighScore.curUserText = Label("Cur User", window, 100, 120, 0, string.Empty);
+		manager.windowHighScore.curScoreText = Label("Cur Score", window, 250, 120, 0, string.Empty);
 		MapPath map = Make("Map", window, 0, -150, 0).AddComponent<MapPath>();
 		manager.windowHighScore.mapPath = map;
 		map.car = car;
