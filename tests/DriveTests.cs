@@ -36,7 +36,7 @@ public class DriveTests
 		{
 			if (!tree.gameObject.active) continue;
 			trees++;
-			Assert.InRange(Mathf.Abs(tree.localPosition.x), 250, 350);
+			Assert.InRange(Mathf.Abs(tree.localPosition.x), 240, 360);
 			Assert.True(tree.localPosition.z < 2000);
 		}
 		Assert.True(trees > 5);

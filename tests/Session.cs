@@ -20,6 +20,7 @@ public class Session
 		this.folder = folder ?? Directory.CreateTempSubdirectory("game").FullName;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Console.SetOut(output);
+		UnityEngine.Random.seed = 1;
 		Scene.Build(this.folder, width, height);
 	}
 
@@ -43,6 +44,23 @@ public class Session
 	public void Drive()
 	{
 		Run("wait 1", "tap 640 475", "wait 0.1", "tap 640 95");
+	}
+
+	// Taps the screen where the object is seen.
+	public string Tap(Transform target)
+	{
+		Vector3 p = Camera.mainCamera.WorldToScreenPoint(target.position);
+		return Run("tap " + p.x + " " + p.y);
+	}
+
+	// Runs frames until the condition holds, for at most the seconds given.
+	public bool WaitFor(System.Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds && !condition(); t += Commands.Frame)
+		{
+			Engine.Frame(Commands.Frame);
+		}
+		return condition();
 	}
 
 	public static GameObject Find(string path)
