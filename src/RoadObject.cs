@@ -44,10 +44,10 @@ public class RoadObject : MonoBehaviour {
 	public GameObject Respawn(Transform layer){
 		GameObject obj=null;
 		if (!respawn){
-			// startDistance is a percentage of the level span, e.g. 25 over a span of 400 gives
-			// 100.
+			// startDistance is a percentage of the level span, measured from the level's start,
+			// e.g. 25 over a span of 400 gives 100.
 			float distanceCheck=(startDistance/100)*(GameManager.curLevel.checkPoint-GameManager.curLevel.startPoint);
-			if (GameManager.car.distance>distanceCheck){
+			if (GameManager.car.distance-GameManager.curLevel.startPoint>distanceCheck){
 				respawn=true;
 				Debug.Log(signType);
 				EventDispatcher.RoadSign_Event(signType, "");
