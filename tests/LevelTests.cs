@@ -5,11 +5,6 @@ using Xunit;
 
 public class LevelTests
 {
-	static Transform[] Live(string path)
-	{
-		return Session.Find(path).transform.Cast<Transform>().Where(t => t.gameObject.active).ToArray();
-	}
-
 	static Level Level(int n)
 	{
 		return Session.Find<Level>("Level Switch/Level " + n);
@@ -32,12 +27,12 @@ public class LevelTests
 		EventDispatcher.Damage_Event(10, Camera.mainCamera.transform.position + new Vector3(0, 0, 15), Session.Find("Blood").transform);
 		EventDispatcher.Bonus_Event(Session.Find<Bonus>("Level Switch/Level 1/Bonuses/Star"));
 		car.distance = 2950;
-		Assert.True(session.WaitFor(() => Live("Road Signs").Any(t => t.name == "Sign Zapravka(Clone)"), 5));
+		Assert.True(session.WaitFor(() => Session.Live("Road Signs").Any(t => t.name == "Sign Zapravka(Clone)"), 5));
 		Assert.InRange(car.distance, 3000, 3100);
 		Assert.False(car.parking);
 		Assert.True(session.WaitFor(() => (car.health = 100) > 0 && car.parking, 20));
 		Assert.InRange(car.distance, 3500, 3600);
-		Assert.Contains(Live("Level Switch/Level 1/RoadObjects"), t => t.name == "Zapravka(Clone)");
+		Assert.Contains(Session.Live("Level Switch/Level 1/RoadObjects"), t => t.name == "Zapravka(Clone)");
 		Transform[] insects = Session.Find("Game/Car/Insects").transform.Cast<Transform>().ToArray();
 		session.Run("wait 3");
 		Assert.Subset(insects.ToHashSet(), Session.Find("Game/Car/Insects").transform.Cast<Transform>().ToHashSet());
@@ -69,8 +64,8 @@ public class LevelTests
 
 		session.Run("tap 640 95");
 		car.distance = 4980;
-		Assert.True(session.WaitFor(() => Live("Road Signs").Any(t => t.name == "Sign Town(Clone)"), 2));
-		Assert.Equal("Crazy Town 7", Live("Road Signs").First(t => t.name == "Sign Town(Clone)").FindChild("Text").GetComponent<LabelSet>().text);
+		Assert.True(session.WaitFor(() => Session.Live("Road Signs").Any(t => t.name == "Sign Town(Clone)"), 2));
+		Assert.Equal("Crazy Town 7", Session.Live("Road Signs").First(t => t.name == "Sign Town(Clone)").FindChild("Text").GetComponent<LabelSet>().text);
 	}
 
 	[Fact]
@@ -81,12 +76,12 @@ public class LevelTests
 		Finish(session, 3300);
 		session.Run("tap 640 95");
 		Session.Car.distance = 4980;
-		Assert.True(session.WaitFor(() => Live("Road Signs").Any(t => t.name == "Sign Town(Clone)"), 2));
+		Assert.True(session.WaitFor(() => Session.Live("Road Signs").Any(t => t.name == "Sign Town(Clone)"), 2));
 		Finish(session, 7300);
 		session.Run("tap 640 95");
 		Session.Car.distance = 9980;
-		Assert.True(session.WaitFor(() => Live("Road Signs").Any(t => t.name == "Sign Town(Clone)"), 2));
-		Assert.Equal("Crazy Town 2", Live("Road Signs").First(t => t.name == "Sign Town(Clone)").FindChild("Text").GetComponent<LabelSet>().text);
+		Assert.True(session.WaitFor(() => Session.Live("Road Signs").Any(t => t.name == "Sign Town(Clone)"), 2));
+		Assert.Equal("Crazy Town 2", Session.Live("Road Signs").First(t => t.name == "Sign Town(Clone)").FindChild("Text").GetComponent<LabelSet>().text);
 		Finish(session, 11300);
 
 		Assert.False(GameManager.play);

@@ -5,11 +5,6 @@ using Xunit;
 
 public class RoadTests
 {
-	static Transform[] Live(string path)
-	{
-		return Session.Find(path).transform.Cast<Transform>().Where(t => t.gameObject.active).ToArray();
-	}
-
 	static Bonus Template(BonusTypes type)
 	{
 		return Session.Find<Bonus>("Level Switch/Level 1/Bonuses/" + type);
@@ -20,14 +15,14 @@ public class RoadTests
 	{
 		Session session = new Session();
 		session.Drive();
-		Assert.True(session.WaitFor(() => Live("Level Switch/Level 1/Bonuses").Length > 0, 20));
-		Transform bonus = Live("Level Switch/Level 1/Bonuses").Single();
+		Assert.True(session.WaitFor(() => Session.Live("Level Switch/Level 1/Bonuses").Length > 0, 20));
+		Transform bonus = Session.Live("Level Switch/Level 1/Bonuses").Single();
 		Assert.InRange(bonus.localPosition.x, -100, 99);
 		Assert.InRange(bonus.localPosition.z, 1900, 2000);
 		float z = bonus.localPosition.z;
 		session.Run("wait 0.5");
 		Assert.True(bonus.localPosition.z < z);
-		Assert.Single(Live("Level Switch/Level 1/Bonuses"));
+		Assert.Single(Session.Live("Level Switch/Level 1/Bonuses"));
 
 		Session.Car.transform.localPosition = new Vector3(bonus.localPosition.x, 0, 0);
 		Bonus picked = bonus.GetComponent<Bonus>();
@@ -53,7 +48,7 @@ public class RoadTests
 			Session.Car.distance = 1000;
 			Session.Car.health = 100;
 			session.Run("wait 0.034");
-			foreach (Transform t in Live("Level Switch/Level 1/Bonuses"))
+			foreach (Transform t in Session.Live("Level Switch/Level 1/Bonuses"))
 			{
 				if (!seen.Contains(t.GetComponent<Bonus>())) seen.Add(t.GetComponent<Bonus>());
 			}
@@ -160,13 +155,13 @@ public class RoadTests
 		Car car = Session.Car;
 		car.distance = 390;
 		session.Run("wait 0.1");
-		Assert.DoesNotContain(Live("Road Signs"), t => t.name == "Sign Repair(Clone)");
+		Assert.DoesNotContain(Session.Live("Road Signs"), t => t.name == "Sign Repair(Clone)");
 		car.distance = 410;
 		Assert.Contains("Repair", session.Run("wait 0.1"));
-		Transform sign = Live("Road Signs").Single(t => t.name == "Sign Repair(Clone)");
+		Transform sign = Session.Live("Road Signs").Single(t => t.name == "Sign Repair(Clone)");
 		Assert.InRange(sign.localPosition.z, 1900, 2000);
-		Assert.True(session.WaitFor(() => Live("Level Switch/Level 1/RoadObjects").Length > 0, 30));
-		Transform repair = Live("Level Switch/Level 1/RoadObjects").Single();
+		Assert.True(session.WaitFor(() => Session.Live("Level Switch/Level 1/RoadObjects").Length > 0, 30));
+		Transform repair = Session.Live("Level Switch/Level 1/RoadObjects").Single();
 		car.transform.localPosition = new Vector3(0, 0, 0);
 		float health = car.health;
 		Assert.Equal("repair", repair.FindChild("Model").FindChild("Body").renderer.material.name);

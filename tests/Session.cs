@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -70,6 +71,12 @@ public class Session
 			if (PathOf(go.transform) == path) return go;
 		}
 		return null;
+	}
+
+	// The active children of the object at the path.
+	public static Transform[] Live(string path)
+	{
+		return Find(path).transform.Cast<Transform>().Where(t => t.gameObject.active).ToArray();
 	}
 
 	public static T Find<T>(string path) where T : Component
