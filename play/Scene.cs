@@ -293,7 +293,6 @@ public static class Scene
 		Level level = levelObject.AddComponent<Level>();
 		level.startPoint = 4000 * index;
 		level.checkPoint = 4000 * (index + 1);
-		level.pathLength = 200;
 
 		GameObject bonuses = Make("Bonuses", levelObject.transform, 0, 0, 0);
 		bonuses.AddComponent<Bonuses>();

@@ -155,11 +155,10 @@ namespace UnityEngine
 
 	public enum ForceMode
 	{
-		Force,
-		Impulse
+		Impulse = 1
 	}
 
-	// Mass and inertia of one; each frame applies the velocities.
+	// Mass and inertia of one; an impulse changes the velocities, which each frame applies.
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
@@ -167,12 +166,12 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			velocity = velocity + (mode == ForceMode.Impulse ? force : force * Time.deltaTime);
+			velocity = velocity + force;
 		}
 
 		public void AddTorque(Vector3 torque, ForceMode mode)
 		{
-			angularVelocity = angularVelocity + (mode == ForceMode.Impulse ? torque : torque * Time.deltaTime);
+			angularVelocity = angularVelocity + torque;
 		}
 
 		internal void Step(float dt)

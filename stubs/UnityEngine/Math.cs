@@ -24,11 +24,6 @@ namespace UnityEngine
 		{
 			return new Vector2(v.x, v.y);
 		}
-
-		public override string ToString()
-		{
-			return "(" + Vector3.Format(x) + ", " + Vector3.Format(y) + ")";
-		}
 	}
 
 	public struct Vector3
