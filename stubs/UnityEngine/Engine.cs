@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
-		static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
+		static readonly List<KeyValuePair<GameObject, double>> destroys = new List<KeyValuePair<GameObject, double>>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static double clock;
 
@@ -44,19 +44,18 @@ namespace UnityEngine
 				}
 			}
 			Triggers();
-			foreach (KeyValuePair<Object, double> due in destroys.ToArray())
+			foreach (KeyValuePair<GameObject, double> due in destroys.ToArray())
 			{
 				if (due.Value > clock + 1e-6) continue;
 				destroys.Remove(due);
-				if (due.Key is GameObject go) DestroyNow(go);
-				else due.Key.destroyed = true;
+				DestroyNow(due.Key);
 			}
 			Input.EndFrame();
 		}
 
-		internal static void ScheduleDestroy(Object obj, float t)
+		internal static void ScheduleDestroy(GameObject obj, float t)
 		{
-			destroys.Add(new KeyValuePair<Object, double>(obj, clock + t));
+			destroys.Add(new KeyValuePair<GameObject, double>(obj, clock + t));
 		}
 
 		static void DestroyNow(GameObject go)

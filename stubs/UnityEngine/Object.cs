@@ -59,14 +59,14 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t)
 		{
-			if (obj != null) Engine.ScheduleDestroy(obj, t);
+			if (obj != null) Engine.ScheduleDestroy((GameObject)obj, t);
 		}
 
 		// Clones the object with its children and every component; the clone has no parent, sits
 		// at position and rotation, and comes out active with all its children.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
+			GameObject source = (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject clone = CloneTree(source, null, map);
 			clone.name = source.name + "(Clone)";
@@ -76,7 +76,7 @@ namespace UnityEngine
 			}
 			clone.transform.localPosition = position;
 			clone.transform.localRotation = rotation;
-			return original is GameObject ? clone : map[original];
+			return clone;
 		}
 
 		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
@@ -214,7 +214,7 @@ namespace UnityEngine
 
 		internal override bool IsDestroyed
 		{
-			get { return destroyed || gameObject.destroyed; }
+			get { return gameObject.destroyed; }
 		}
 
 		public override string name
