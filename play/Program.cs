@@ -13,7 +13,6 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		string folder = args.Length > 0 ? args[0] : ".";
 		int width = args.Length > 2 ? int.Parse(args[1]) : 1280;
