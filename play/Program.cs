@@ -94,7 +94,7 @@ public static class Commands
 
 	/// <summary>
 	/// For each camera, each active object on a layer it draws, inside the screen, with an enabled
-	/// renderer (its text, else its path) or an enabled collider (its path).
+	/// renderer (its text, else its path, material and scale along x) or an enabled collider (its path).
 	/// </summary>
 	public static string Show()
 	{
@@ -112,7 +112,8 @@ public static class Commands
 				TextMesh textMesh = go.GetComponent<TextMesh>();
 				string text;
 				if (renderer != null && renderer.enabled && textMesh != null) text = textMesh.text.Replace("\n", "\\n");
-				else if ((renderer != null && renderer.enabled) || (collider != null && collider.enabled)) text = Path(go.transform);
+				else if (renderer != null && renderer.enabled) text = Path(go.transform) + Art(renderer);
+				else if (collider != null && collider.enabled) text = Path(go.transform);
 				else continue;
 				Vector3 p = camera.WorldToScreenPoint(go.transform.position);
 				if (text.Length == 0 || p.z <= 0 || p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height) continue;
@@ -121,6 +122,14 @@ public static class Commands
 			}
 		}
 		return screen.ToString();
+	}
+
+	// A drawn object's material and, where it isn't 1, its scale along x.
+	static string Art(Renderer renderer)
+	{
+		string art = renderer.sharedMaterial != null ? " " + renderer.sharedMaterial.name : string.Empty;
+		double scale = Math.Round(renderer.transform.lossyScale.x, 2);
+		return scale != 1 ? art + " x" + scale : art;
 	}
 
 	static string Path(Transform t)

@@ -239,6 +239,11 @@ namespace UnityEngine
 			}
 		}
 
+		public Material sharedMaterial
+		{
+			get { return shared; }
+		}
+
 		internal override Component CloneFor(GameObject owner)
 		{
 			Renderer copy = (Renderer)MemberwiseClone();
