@@ -151,6 +151,7 @@ public class Car : MonoBehaviour
 		if(carPosition < roadSide*border)
 		{
 			curSpeedMax = speedMax;
+			Vibration(0);
 		}
 		else
 		{

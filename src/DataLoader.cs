@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 public class DataLoader : MonoBehaviour 
 {
@@ -65,8 +66,8 @@ public class DataLoader : MonoBehaviour
 			// Expects a cur_user element with name, sound and music attributes whenever any user
 			// exists.
 			string curUserName = curUserNode[0].Attributes["name"].Value;
-			SoundManager.SetSoundVolume(float.Parse(curUserNode[0].Attributes["sound"].Value));
-			SoundManager.SetMusicVolume(float.Parse(curUserNode[0].Attributes["music"].Value));
+			SoundManager.SetSoundVolume(float.Parse(curUserNode[0].Attributes["sound"].Value, CultureInfo.InvariantCulture));
+			SoundManager.SetMusicVolume(float.Parse(curUserNode[0].Attributes["music"].Value, CultureInfo.InvariantCulture));
 			int i = 0;
 	        foreach (XmlNode userNode in userNodes)
 	        {
@@ -111,12 +112,12 @@ public class DataLoader : MonoBehaviour
 		attr.Value = curUser.name;
 		elm.SetAttributeNode(attr);
 		attr = xmlDoc.CreateAttribute("sound");
-		// Volumes are written with the current culture and read back with float.Parse under the
-		// same culture.
-		attr.Value = SoundManager.soundVolume.ToString();
+		// Volumes are written and read back in the invariant culture, whatever the device's
+		// culture.
+		attr.Value = SoundManager.soundVolume.ToString(CultureInfo.InvariantCulture);
 		elm.SetAttributeNode(attr);
 		attr = xmlDoc.CreateAttribute("music");
-		attr.Value = SoundManager.musicVolume.ToString();
+		attr.Value = SoundManager.musicVolume.ToString(CultureInfo.InvariantCulture);
 		elm.SetAttributeNode(attr);
 		data.AppendChild(elm);
 		// Empty slots are skipped, so the file holds users in the current array order.

@@ -150,10 +150,10 @@ public class ManagerGUI : MonoBehaviour
 				break;
 			case "RESTART":
 				windowPause.gameObject.SetActiveRecursively(false);
-				EventDispatcher.StartGame_Event();
 				
 				SoundManager.Pause(false);
 				SoundManager.OffAllSounds();
+				EventDispatcher.StartGame_Event();
 				break;
 			case "MAIN_MENU":
 				windowPause.gameObject.SetActiveRecursively(false);

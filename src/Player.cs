@@ -16,9 +16,8 @@ public class Player : MonoBehaviour
 		EventDispatcher.EndLevel_AddEvent += EndLevel;
 		EventDispatcher.GameOver_AddEvent += GameOver;
 		EventDispatcher.Clear_AddEvent += Clear;
-		// Adding the current score to itself doubles it, unless the starting score is 0, where it
-		// only draws the label.
-		Score(score);
+		// Adding nothing draws the label with the starting score.
+		Score(0);
 	}
 
 	private void Update()

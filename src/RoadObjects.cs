@@ -28,7 +28,8 @@ public class RoadObjects : MonoBehaviour {
 		if (GameManager.car.parking)return;
 		foreach (RoadObject child in objects){
 			// The refuelling object never spawns here; it is added only by the Parking event.
-			if (curObject!=null || child.signType==RoadSignType.Zapravka)return;
+			if (curObject!=null)return;
+			if (child.signType==RoadSignType.Zapravka)continue;
 			curObject=child.Respawn(transform);
 		}
 		return;

@@ -44,6 +44,7 @@ public class SoundManager : MonoBehaviour {
 	}
 	
 	private static void AddSound(GameObject obj){
+		if (System.Array.IndexOf(sounds, obj)>=0)return;
 		for (int n=0;n<sounds.Length;n++){
 			if (sounds[n]==null)
 			{

@@ -106,6 +106,7 @@ public class DriveTests
 		Assert.Equal(0, Session.Find<Player>("Game/Car/Player").score);
 		Assert.Same(Session.Find<Level>("Level Switch/Level 1"), GameManager.curLevel);
 		Assert.True(Session.Find("GUI/Window High Score").active);
+		Assert.Equal(SoundManager.soundVolume, Session.Car.audio.volume);
 
 		session.Run("tap 640 95", "wait 1", "tap 1200 705", "tap 640 375", "wait 0.1");
 		Assert.True(Session.Find("GUI/Window Sound").active);

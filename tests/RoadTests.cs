@@ -151,7 +151,10 @@ public class RoadTests
 	public void ObstaclesComeAfterTheirSignAndDrivingIntoOneHurts()
 	{
 		Session session = new Session();
+		RoadObjects roadObjects = Session.Find<RoadObjects>("Level Switch/Level 1/RoadObjects");
 		session.Drive();
+		// With the refuelling template first, the obstacles after it still come.
+		roadObjects.objects = roadObjects.objects.Reverse().ToArray();
 		Car car = Session.Car;
 		car.distance = 390;
 		session.Run("wait 0.1");
