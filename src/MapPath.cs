@@ -39,12 +39,14 @@ public class MapPath : MonoBehaviour
 			}
 			checkPoint0=levels[i].checkPoint;
 		}
-		// A distance past every checkpoint uses the last path, with the last checkpoint as its
-		// start.
+		// A distance past every checkpoint counts as the last level's checkpoint, the end of the
+		// last path.
 		if (mapPath==null)
 		{
+			indexLevel=levels.Length-1;
 			mapPath=this.mapPath[this.mapPath.Length-1];
-			checkPoint0=levels[levels.Length-1].checkPoint;
+			checkPoint0=levels[levels.Length-1].startPoint;
+			distance=levels[indexLevel].checkPoint;
 		}
 		
 		float length=0.0f;

@@ -73,5 +73,11 @@ public class WindowHelp : MonoBehaviour
 	{
 		gameObject.SetActiveRecursively(false);
 		GameManager.pause = false;
+		// Help is opened from the pause window, which muted the sounds.
+		SoundManager.Pause(false);
+	}
+	void OnDestroy()
+	{
+		EventDispatcher.Button_AddEvent -= ButtonEvent;
 	}
 }

@@ -142,5 +142,6 @@ public class DriveTests
 		session.Run("tap 840 175", "tap 840 175", "tap 840 175", "wait 0.1");
 		Assert.False(Session.Find("GUI/Window Help").active);
 		Assert.False(GameManager.pause);
+		Assert.Equal(SoundManager.soundVolume, Session.Car.audio.volume);
 	}
 }
