@@ -45,7 +45,7 @@ public class MapPath : MonoBehaviour
 		{
 			indexLevel=levels.Length-1;
 			mapPath=this.mapPath[this.mapPath.Length-1];
-			checkPoint0=levels[levels.Length-1].startPoint;
+			checkPoint0=levels[indexLevel].startPoint;
 			distance=levels[indexLevel].checkPoint;
 		}
 		
