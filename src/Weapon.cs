@@ -91,10 +91,10 @@ public class Weapon : MonoBehaviour {
 	/// that hits sets hitPoint.
 	/// </summary>
 	void HitCheck(Vector2 point){
-		RaycastHit hit2;
-		Ray ray2 = Camera.mainCamera.ScreenPointToRay(point);
-		int layerMask2 = 1 << 12;
-		if (Physics.Raycast(ray2, out hit2, 100, layerMask2)) {
+		RaycastHit hit;
+		Ray ray = Camera.mainCamera.ScreenPointToRay(point);
+		int layerMask = 1 << 12;
+		if (Physics.Raycast(ray, out hit, 100, layerMask)) {
 			hitPress=true;
 			hitPoint=point;
 		}
