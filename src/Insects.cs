@@ -11,12 +11,12 @@ public class Insects : MonoBehaviour
 		// Children of this object are templates only. They are switched off, and spawned copies go
 		// into insectsLayer.
 		insects = new Insect[transform.childCount];
-		int indexTree = 0;
+		int indexInsect = 0;
 
 		foreach(Transform child in transform)
 		{
-			insects[indexTree] = child.GetComponent<Insect>();
-			indexTree ++;
+			insects[indexInsect] = child.GetComponent<Insect>();
+			indexInsect ++;
 			child.gameObject.SetActiveRecursively(false);
 		}
 
