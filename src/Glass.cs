@@ -51,11 +51,11 @@ public class Glass : MonoBehaviour
 			return;
 		}
 
-		GameObject niceBlood = (GameObject) Instantiate(blood.gameObject, point, Quaternion.identity);
-		niceBlood.transform.LookAt(Camera.mainCamera.transform);
-		niceBlood.transform.parent = bloodPlane;
-		niceBlood.transform.Translate(0,0,7);
-		niceBlood.transform.Rotate(0,0,Random.Range(0,360));
+		GameObject newBlood = (GameObject) Instantiate(blood.gameObject, point, Quaternion.identity);
+		newBlood.transform.LookAt(Camera.mainCamera.transform);
+		newBlood.transform.parent = bloodPlane;
+		newBlood.transform.Translate(0,0,7);
+		newBlood.transform.Rotate(0,0,Random.Range(0,360));
 		gameObject.audio.Play();
 
 		Vector3 pointGUI = Camera.mainCamera.WorldToScreenPoint(point);
