@@ -255,7 +255,7 @@ public class EventDispatcher
     }
 
     /// <summary>
-    /// This event has no raiser or subscriber in the files shown.
+    /// Nothing raises or handles this event.
     /// </summary>
     public static void Stop_Event()
     {
